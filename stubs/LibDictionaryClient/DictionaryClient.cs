@@ -40,7 +40,7 @@ namespace LibDictionaryClient {
 		}
 
 		public void PutMetaData(String identifier, JObject json) {
-			StringContent body = new StringContent(json.ToString(), Encoding.UTF8, "application/json");
+			StringContent body = new StringContent(json.ToString());
 			http.PutAsync(path + Uri.EscapeDataString(identifier), body).Result.EnsureSuccessStatusCode();
 		}
 	}
