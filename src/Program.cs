@@ -65,7 +65,7 @@ namespace UploadXMLCfgsAsJSON {
 					// The file name without extension is the key on the server; a file renamed
 					// later is uploaded as a new entry.
 					String identifier = Path.GetFileNameWithoutExtension(xmlFileList[i].Name);
-					JObject json = LibXMLToJSON.XMLToJSON.ToJSON(xmlDocList[i]);
+					JObject json = XMLToJSON.ToJSON(xmlDocList[i]);
 					JObject json_old = dcollection.GetMetaData(identifier);
 					if (json_old == null) {
 						Console.Out.WriteLine("New. Uploading " + identifier + " ...");
